@@ -1,0 +1,9 @@
+namespace entity
+{
+    public enum NodeType
+    {
+        String,
+        Unknown,
+        Void
+    }
+}
