@@ -103,9 +103,6 @@ namespace entity
                 element.SetAttribute("value", "");
                 element.SetAttribute("disabled", "disabled");
             }
-
-            // After a refresh the box shows Text again, so the pending-edit flag is cleared.
-            _valueChanged = false;
         }
     }
 }
