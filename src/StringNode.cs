@@ -52,7 +52,7 @@ namespace entity
         public override void Read(System.Extended.BitReader br, int baseOffset)
         {
             br.BaseStream.Position = baseOffset + this.Offset;
-            this.Text = (string)br.ReadString(this.Size, this.Encoding);
+            this.Text = br.ReadString(this.Size, this.Encoding);
             // A fresh read matches the stream, so it is not treated as an edit.
             _valueChanged = false;
         }
